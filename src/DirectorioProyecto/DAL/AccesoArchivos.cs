@@ -117,12 +117,12 @@ namespace DAL
                 using (var comm = conn.CreateCommand())
                 {
                     comm.CommandText = query;
-                    comm.Prepare();
 
                     comm.Parameters.AddWithValue("@FileName", model.FileName);
                     comm.Parameters.AddWithValue("@ContentType", model.FileContentType);
                     comm.Parameters.AddWithValue("@Content", model.FileContent);
                     comm.Parameters.AddWithValue("@FileType", model.FileType);
+                    comm.Prepare();
 
                     comm.ExecuteNonQuery();
 
@@ -163,8 +163,8 @@ namespace DAL
                 using (var comm = conn.CreateCommand())
                 {
                     comm.CommandText = query;
-                    comm.Prepare();
                     comm.Parameters.AddWithValue("@Id", id);
+                    comm.Prepare();
 
                     using (MySqlDataReader sqlReader = comm.ExecuteReader())
                     { 
