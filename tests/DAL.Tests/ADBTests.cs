@@ -1,3 +1,5 @@
+using MySql.Data.MySqlClient;
+using System.Data;
 using Xunit;
 
 namespace DAL.Tests
@@ -27,6 +29,44 @@ namespace DAL.Tests
 
             Assert.Equal(2, ADB.Update("UPDATE pruebas_adb SET Nombre = 'otro' WHERE Id IN (@id, @id2)", new { id, id2 }));
             Assert.Equal("otro", ADB.Query<Fila>("SELECT * FROM pruebas_adb WHERE Id = @id2", new { id2 }).Nombre);
+        }
+
+        [Fact]
+        public void TransaccionVeSusFilasYConfirmaODeshace()
+        {
+            foreach (var confirmar in new[] { true, false })
+            {
+                var transaccion = ADB.GetTransaction();
+                var id = ADB.Insert("INSERT INTO pruebas_adb (Nombre) VALUES ('en transaccion')", null, transaccion);
+                Assert.Equal("en transaccion", ADB.Query<Fila>("SELECT * FROM pruebas_adb WHERE Id = @id", new { id }, transaccion).Nombre);
+                Assert.Single(ADB.QueryList<Fila>("SELECT * FROM pruebas_adb WHERE Id = @id", new { id }, transaccion));
+                Assert.Empty(ADB.QueryList<Fila>("SELECT * FROM pruebas_adb WHERE Id = @id", new { id }, null));
+
+                if (confirmar)
+                    ADB.Commit(transaccion);
+                else
+                    ADB.Rollback(transaccion);
+                Assert.Equal(confirmar, ADB.Query<Fila>("SELECT * FROM pruebas_adb WHERE Id = @id", new { id }) != null);
+            }
+        }
+
+        [Fact]
+        public void CloseCierraLaConexionDeLaTransaccion()
+        {
+            MySqlTransaction transaccion = ADB.GetTransaction();
+            var conexion = transaccion.Connection;
+            ADB.Close(transaccion);
+            Assert.Equal(ConnectionState.Closed, conexion.State);
+
+            foreach (var confirmar in new[] { true, false })
+            {
+                transaccion = ADB.GetTransaction();
+                if (confirmar)
+                    ADB.Commit(transaccion);
+                else
+                    ADB.Rollback(transaccion);
+                ADB.Close(transaccion);
+            }
         }
     }
 }

@@ -45,6 +45,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
 
         public override object CerrarConexion(dynamic conexion)
         {
+            conexion = (conexion as MySqlTransaction)?.Connection ?? conexion;
             if (conexion?.State == ConnectionState.Open)
                 conexion.Close();
             return false;
@@ -116,7 +117,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
             MySqlConnection conexion = new MySqlConnection();
             try
             {
-                conexion = OpenConection();
+                conexion = ((MySqlTransaction)transaction)?.Connection ?? OpenConection();
 
                 result = conexion.QueryFirstOrDefault<T>(sql, parameters, (IDbTransaction)transaction);
             }
@@ -126,7 +127,8 @@ namespace DAL.BaseDeDatos.Brige.Motores
             }
             finally
             {
-                CloseConection(conexion);
+                if (transaction == null)
+                    CloseConection(conexion);
             }
             return result;
         }
@@ -158,7 +160,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
             MySqlConnection conexion = new MySqlConnection();
             try
             {
-                conexion = OpenConection();
+                conexion = ((MySqlTransaction)transaction)?.Connection ?? OpenConection();
 
                 result = conexion.Query<T>(sql, parameters, (IDbTransaction)transaction).ToList();
             }
@@ -168,7 +170,8 @@ namespace DAL.BaseDeDatos.Brige.Motores
             }
             finally
             {
-                CloseConection(conexion);
+                if (transaction == null)
+                    CloseConection(conexion);
             }
             return result;
         }
