@@ -24,13 +24,13 @@ namespace DAL.BaseDeDatos.Brige.Motores
             }
             catch (MySqlException ex)
             {
-                switch (ex.Number)
+                switch ((MySqlErrorCode)ex.Number)
                 {
-                    case 1042:
-                    case 0:
+                    case MySqlErrorCode.UnableToConnectToHost:
+                    case MySqlErrorCode.None:
                         throw new Exception(
                             "Ocurrió un error conectándose con la Base de Datos. Por favor, comuníquese con el administrador.");
-                    case 1045:
+                    case MySqlErrorCode.AccessDenied:
                         throw new Exception("Invalido Usuario y Password (DataBase).");
                     default:
                         throw;
@@ -64,12 +64,12 @@ namespace DAL.BaseDeDatos.Brige.Motores
             }
             catch (MySqlException ex)
             {
-                switch (ex.Number)
+                switch ((MySqlErrorCode)ex.Number)
                 {
-                    case 1042:
-                    case 0:
+                    case MySqlErrorCode.UnableToConnectToHost:
+                    case MySqlErrorCode.None:
                         throw new Exception("Ocurrió un error conectándose con la Base de Datos. Por favor, comuníquese con el administrador.");
-                    case 1045:
+                    case MySqlErrorCode.AccessDenied:
                         throw new Exception("Invalido Usuario y Password (DataBase).");
                     default:
                         throw;
