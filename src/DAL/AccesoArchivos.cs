@@ -29,8 +29,7 @@ namespace DAL
         private static MySqlConnection AbrirConexion()
         {
             string acceso = ConfigurationManager.ConnectionStrings["process_files"].ToString();
-            MySqlConnection conn = new MySqlConnection();
-            conn = new MySqlConnection
+            MySqlConnection conn = new MySqlConnection
             {
                 ConnectionString = acceso
             };

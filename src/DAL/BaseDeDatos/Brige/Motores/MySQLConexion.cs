@@ -13,7 +13,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
 
         public override object AbrirConexion(string cadenaConexion)
         {
-            MySqlConnection conn = new MySqlConnection();
+            MySqlConnection conn;
             try
             {
                 conn = new MySqlConnection()
@@ -53,7 +53,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
 
         private MySqlConnection OpenConection()
         {
-            MySqlConnection conn = new MySqlConnection();
+            MySqlConnection conn;
             try
             {
                 conn = new MySqlConnection()
@@ -281,7 +281,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
 
         public override object GetTransaction()
         {
-            MySqlConnection conexion = new MySqlConnection();
+            MySqlConnection conexion;
             MySqlTransaction transaction = null;
             try
             {
