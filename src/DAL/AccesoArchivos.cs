@@ -150,7 +150,7 @@ namespace DAL
         {
 
             MySqlConnection conn = new MySqlConnection();
-            dynamic myObject;
+            dynamic archivo;
             try
             {
 
@@ -167,7 +167,7 @@ namespace DAL
 
                     using (MySqlDataReader sqlReader = comm.ExecuteReader())
                     { 
-                        myObject = sqlReader.AutoMapper<T>();
+                        archivo = sqlReader.AutoMapper<T>();
                     }
                 }
 
@@ -181,7 +181,7 @@ namespace DAL
                 CerrarConexion(conn);
             }
 
-            return myObject;
+            return archivo;
         }
     }
 }

@@ -178,7 +178,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
 
         public override long? Insert(string sql, object parameters)
         {
-            long? rowsAffected = null;
+            long? id = null;
             MySqlConnection conexion = new MySqlConnection();
             try
             {
@@ -192,7 +192,7 @@ namespace DAL.BaseDeDatos.Brige.Motores
                             if (rows > 0)
                             {
                                 sql = "SELECT LAST_INSERT_ID()";
-                                rowsAffected = conexion.Query<long>(sql, parameters, transaction).Single();
+                                id = conexion.Query<long>(sql, parameters, transaction).Single();
                             }
 
                             transaction.Commit();
@@ -213,12 +213,12 @@ namespace DAL.BaseDeDatos.Brige.Motores
             {
                 CloseConection(conexion);
             }
-            return rowsAffected;
+            return id;
         }
 
         public override long? Insert(string sql, object parameters, object transaction)
         {
-            long? rowsAffected = null;
+            long? id = null;
             try
             {
                 var conexion = ((MySqlTransaction)transaction).Connection;
@@ -229,14 +229,14 @@ namespace DAL.BaseDeDatos.Brige.Motores
                 if (rows > 0)
                 {
                     sql = "SELECT LAST_INSERT_ID()";
-                    rowsAffected = conexion.Query<long>(sql, parameters, mySqlTransaction).Single();
+                    id = conexion.Query<long>(sql, parameters, mySqlTransaction).Single();
                 }
             }
             catch (Exception)
             {
                 throw;
             }
-            return rowsAffected;
+            return id;
         }
 
         public override int Update(string sql, object parameters)
